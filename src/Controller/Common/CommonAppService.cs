@@ -1,5 +1,3 @@
-using Zalvirio.Analysis.Core.Index;
-
 namespace Zalvirio.Analysis.Application.Controller.Common;
 
 /// <summary>

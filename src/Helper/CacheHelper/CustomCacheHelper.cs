@@ -1,7 +1,8 @@
-using Zalvirio.Analysis.Application.Helper.CacheHelper.CacheModels;
+using Zalvirio.Analysis.Application.Helper.CacheHelper.Dtos;
 using Zalvirio.Analysis.Core.BaseModels;
 using Furion.DependencyInjection;
 using Furion.DynamicApiController;
+using Mapster;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.DependencyInjection;
@@ -109,7 +110,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             // Unlike SetCacheSym, this keeps every row, including names starting with 无, derived
             // types 3 and 4, and classification nodes.
             var tempList = _db.Queryable<Sym>();
-            var list = tempList.Select(e => new SymCacheModel
+            var list = tempList.Select(e => new SymCacheDto
             {
                 Id = e.Id,
                 Name = e.CName,
@@ -133,7 +134,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             // A name starting with 无 is dropped unless it appears in the special-negative list.
             // Derived types 3 and 4 and classification nodes are always excluded. Every loader
             // that filters by CacheSym ids inherits these exclusions.
-            var list = _db.Queryable<Sym>().Where(e => (SqlFunc.Substring(e.CName, 0, 1) != "无" || tempList.Contains(e.CName)) && (e.DerivedType != 3 && e.DerivedType != 4) && !e.IsClassify).Select(e => new SymCacheModel
+            var list = _db.Queryable<Sym>().Where(e => (SqlFunc.Substring(e.CName, 0, 1) != "无" || tempList.Contains(e.CName)) && (e.DerivedType != 3 && e.DerivedType != 4) && !e.IsClassify).Select(e => new SymCacheDto
             {
                 Id = e.Id,
                 Name = e.CName,
@@ -151,7 +152,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         public void SetCacheIll()
         {
             var employees = _db.Queryable<Zalvirio.Analysis.Core.BaseModels.Ill>()
-            .Select(e => new IllCacheModel
+            .Select(e => new IllCacheDto
             {
                 Id = e.Id,
                 Name = e.CName,
@@ -182,7 +183,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// </summary>
         public void SetCacheSynonyms_Sym()
         {
-            List<int> IdList = GetValue<List<SymCacheModel>>(CacheSym).Select(e=>e.Id).ToList();
+            List<int> IdList = GetValue<List<SymCacheDto>>(CacheSym).Select(e=>e.Id).ToList();
             // Sorted by the length of TblCName, longest first. Anything that scans this list in
             // order meets longer names before shorter ones.
             var tempList = _db.Queryable<Synonyms>().Where(e => e.TblName.ToLower() == "sym").OrderBy(e => e.TblCName.Length,OrderByType.Desc).ToList();
@@ -209,9 +210,9 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// </summary>
         public void SetCacheSynonymsDetails()
         {
-            List<int> IdList = GetValue<List<SymCacheModel>>(CacheSym).Select(e => e.Id).ToList();
+            List<int> IdList = GetValue<List<SymCacheDto>>(CacheSym).Select(e => e.Id).ToList();
             var tblCName = _db.Queryable<SynonymsDetails>()
-                .Where(e =>  IdList.Contains(e.TblId) && e.TblName.ToLower() == "sym" && e.SynonymsFrontStr.Length > 0 && e.SynonymsLaterStr.Length > 0).OrderBy(e => e.TblCName.Length,OrderByType.Desc).ToList();
+                .Where(e =>  IdList.Contains(e.TblId) && e.TblName.ToLower() == "sym" && e.SynonymsFrontStr.Length > 0 && e.SynonymsLaterStr.Length > 0).OrderBy(e => e.TblCName.Length,OrderByType.Desc).ToList().Adapt<List<SynonymsDetailsCacheDto>>();
             tblCName.ForEach(e => 
             {
                 e.TblName = SqlFunc.ToUpper(e.TblName);
@@ -230,7 +231,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             // This is built from the cached SynonymsDetails list, so the rows are the same object
             // instances held under that key, and it keeps that list's length order. Changing these
             // rows also changes the rows seen through CacheSynonymsDetails.
-            var tblCName = GetValue<List<SynonymsDetails>>(CacheSynonymsDetails).Where(e => e.SpecialTag == 1).ToList();
+            var tblCName = GetValue<List<SynonymsDetailsCacheDto>>(CacheSynonymsDetails).Where(e => e.SpecialTag == 1).ToList();
             tblCName.ForEach(e =>
             {
                 e.TblName = SqlFunc.ToUpper(e.TblName);
@@ -291,7 +292,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// </summary>
         public void SetCacheDis_TestData()
         {
-            List<int> IdList = GetValue<List<SymCacheModel>>(CacheSym).Select(e => e.Id).ToList();
+            List<int> IdList = GetValue<List<SymCacheDto>>(CacheSym).Select(e => e.Id).ToList();
             // KEY_NO must be non-null and convertible to an int inside the query. Only rows whose
             // converted KEY_NO is an id in the filtered CacheSym set are kept.
             var tempList = _db.Queryable<Dis_TestData>().Where(e => e.KEY_NO != null && IdList.Contains(Convert.ToInt32(e.KEY_NO)))
@@ -362,7 +363,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheAid()
         {
-            var CacheAid = _db.Queryable<Aid>().Select(t => new AidCacheModel
+            var CacheAid = _db.Queryable<Aid>().Select(t => new AidCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -379,7 +380,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheAna()
         {
-            var CacheAna = _db.Queryable<Ana>().Select(t => new AnaCacheModel
+            var CacheAna = _db.Queryable<Ana>().Select(t => new AnaCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -394,7 +395,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheChk()
         {
-            var CacheChk = _db.Queryable<Chk>().Select(t => new ChkCacheModel
+            var CacheChk = _db.Queryable<Chk>().Select(t => new ChkCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -410,7 +411,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheDru()
         {
-            var CacheDru = _db.Queryable<Dru>().Select(t => new DruCacheModel
+            var CacheDru = _db.Queryable<Dru>().Select(t => new DruCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -426,7 +427,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheFmu()
         {
-            var CacheFmu = _db.Queryable<Fmu>().Select(t => new FmuCacheModel
+            var CacheFmu = _db.Queryable<Fmu>().Select(t => new FmuCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -460,7 +461,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheHel()
         {
-            var CacheHel = _db.Queryable<Hel>().Select(t => new HelCacheModel
+            var CacheHel = _db.Queryable<Hel>().Select(t => new HelCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -476,7 +477,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheHer()
         {
-            var CacheHer = _db.Queryable<Her>().Select(t => new HerCacheModel
+            var CacheHer = _db.Queryable<Her>().Select(t => new HerCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -497,7 +498,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheLab()
         {
-            var CacheLab = _db.Queryable<Lab>().Select(t => new LabCacheModel
+            var CacheLab = _db.Queryable<Lab>().Select(t => new LabCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -513,7 +514,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheMed()
         {
-            var CacheMed = _db.Queryable<Med>().Select(t => new MedCacheModel
+            var CacheMed = _db.Queryable<Med>().Select(t => new MedCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -529,7 +530,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheNur()
         {
-            var CacheNur = _db.Queryable<Nur>().Select(t => new NurCacheModel
+            var CacheNur = _db.Queryable<Nur>().Select(t => new NurCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -545,7 +546,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCachePre()
         {
-            var CachePre = _db.Queryable<Pre>().Select(t => new PreCacheModel
+            var CachePre = _db.Queryable<Pre>().Select(t => new PreCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -561,7 +562,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheTop()
         {
-            var CacheTop = _db.Queryable<Top>().Select(t => new TopCacheModel
+            var CacheTop = _db.Queryable<Top>().Select(t => new TopCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -577,7 +578,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheTre()
         {
-            var CacheTre = _db.Queryable<Tre>().Select(t => new TreCacheModel
+            var CacheTre = _db.Queryable<Tre>().Select(t => new TreCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -593,7 +594,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheWop()
         {
-            var CacheWop = _db.Queryable<Wop>().Select(t => new WopCacheModel
+            var CacheWop = _db.Queryable<Wop>().Select(t => new WopCacheDto
             {
                 Id = t.Id,
                 Name = t.CName,
@@ -671,7 +672,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheSynonymsDetailsThree()
         {
-            List<int> IdList = GetValue<List<SymCacheModel>>(CacheSym).Select(e => e.Id).ToList();
+            List<int> IdList = GetValue<List<SymCacheDto>>(CacheSym).Select(e => e.Id).ToList();
             var tblCName = _db.Queryable<SynonymsDetails_Three>()
                 .Where(e => IdList.Contains(e.TblId) && e.TblName.ToLower() == "sym" && e.SynonymsFrontStr.Length > 0 && e.SynonymsCentreStr.Length > 0 && e.SynonymsLaterStr.Length > 0).OrderBy(e => e.TblCName.Length, OrderByType.Desc).ToList();
             tblCName.ForEach(e =>
@@ -851,11 +852,11 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetTCMFourDiagnosis()
         {
-            var Collection = GetValue<List<SymCacheModel>>(CacheSym).ToList();
+            var Collection = GetValue<List<SymCacheDto>>(CacheSym).ToList();
             // Takes the "sym" descendants of the fixed tree node through TreeRelation, then keeps
             // only those present in the filtered CacheSym list. A descendant that SetCacheSym
             // excluded is therefore missing here.
-            List<int> IdList = _helpeExtendr.GetChildListByParentId(_db.Queryable<TreeRelation>().ToList(), 10638, "sym");
+            List<int> IdList = _helpeExtendr.GetChildListByTblId(10638, "sym");
             var list = Collection.Where(e => IdList.Contains(e.Id)).ToList();
             _memoryCache.Set(CacheTCMFourDiagnosis, list, TimeSpan.FromDays(CacheTime));
         }

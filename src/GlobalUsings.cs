@@ -1,0 +1,5 @@
+global using Furion;
+global using Furion.DynamicApiController;
+global using Furion.SpecificationDocument;
+global using Microsoft.AspNetCore.Authorization;
+global using Microsoft.AspNetCore.Mvc;

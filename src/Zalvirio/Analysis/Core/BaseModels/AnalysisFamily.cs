@@ -1,0 +1,9 @@
+namespace Zalvirio.Analysis.Core.BaseModels
+{
+    /// <summary>
+    /// 病因
+    /// </summary>
+    public class AnalysisFamily
+    {
+    }
+}
