@@ -31,11 +31,18 @@ builder.Services.AddAuthentication(JwtBearerDefaults.AuthenticationScheme)
 builder.Services.AddControllers(options =>
 {
     options.Filters.Add<LoggerActionFilter>();
+    options.Filters.Add<LoggerExceptionFilter>();
 }).AddDynamicApiControllers();
 
 var app = builder.Build();
 app.UseFurion();
 
+// SaveErrorLogger reads the request body again after model binding.
+app.Use((context, next) =>
+{
+    context.Request.EnableBuffering();
+    return next();
+});
 app.UseAuthentication();
 app.UseAuthorization();
 app.MapControllers();

@@ -126,9 +126,9 @@ public class LoggerHelper : ILoggerHelper, ITransient
             .ForContext("RequestPath", RequestPath)
             .Error(context.Exception, "内部错误");
 
-        // The name must match the file sink's output: Logs\Log plus the local date as yyyyMMdd
+        // The name must match the file sink's output: Logs/Log plus the local date as yyyyMMdd
         // under the base directory. With no such file, the mail goes out without an attachment.
-        string logPath = AppDomain.CurrentDomain.BaseDirectory + "\\Logs\\Log" + DateTime.Now.ToString("yyyyMMdd") + ".log";
+        string logPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs", "Log" + DateTime.Now.ToString("yyyyMMdd") + ".log");
         List<AttachmentInfo> attachments = new List<AttachmentInfo>();
         if (File.Exists(logPath))
         {
