@@ -31,8 +31,7 @@ public static class JWTEncryption
         {
             ValidIssuer = settings["ValidIssuer"],
             ValidAudience = settings["ValidAudience"],
-            IssuerSigningKey = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(settings["IssuerSigningKey"])),
-            ClockSkew = TimeSpan.Zero
+            IssuerSigningKey = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(settings["IssuerSigningKey"]))
         };
     }
 
