@@ -143,9 +143,13 @@ namespace {{Namespace}}
         [AllowAnonymous]
         public async Task SendMail()
         {
-            await Task.Run(()=> {
+            await Task.Run(async ()=> {
 
-                _sendMailHelper.SendMail("测试","测试内容",MessagePriority.Normal);
+                // SendMail logs a failure and gives false; the caller then gets an error answer.
+                if (!await _sendMailHelper.SendMail("测试","测试内容",MessagePriority.Normal))
+                {
+                    throw new InvalidOperationException("邮件发送失败");
+                }
             });
         }
 
@@ -156,13 +160,11 @@ namespace {{Namespace}}
             return models.Adapt<List<Test1ModelDto>>();
         }
 
-        [AllowAnonymous]
         public async Task<bool> DeleteTest1Model(Test1Model test1Model)
         {
             return await _db.Deleteable(test1Model).ExecuteCommandAsync()>0;
         }
 
-        [AllowAnonymous]
         public async Task<bool> UpdateTest1Model(Test1Model test1Model)
         {
             return await _db.Updateable(test1Model).ExecuteCommandAsync() > 0;

@@ -1,4 +1,5 @@
 using System.Net;
+using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using Npgsql;
 using Xunit;
@@ -33,10 +34,13 @@ public class DatabaseTests
         var second = rows!.Single(r => r.Name == "second");
         Assert.Equal(rows, await _program.Client.GetFromJsonAsync<List<Row>>("/api/Test/GetAllTest1ModelDto"));
 
-        Assert.Equal("true", await Post("/api/Test/UpdateTest1Model", new { id = first.Id, name = "renamed" }));
-        Assert.Equal("true", await Post("/api/Test/DeleteTest1Model", new { id = second.Id }));
-        Assert.Equal("false", await Post("/api/Test/UpdateTest1Model", new { id = second.Id, name = "gone" }));
-        Assert.Equal("false", await Post("/api/Test/DeleteTest1Model", new { id = second.Id }));
+        Assert.Equal(HttpStatusCode.Unauthorized, (await _program.Client.PostAsJsonAsync("/api/Test/UpdateTest1Model", new { id = first.Id, name = "anonymous" })).StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await _program.Client.PostAsJsonAsync("/api/Test/DeleteTest1Model", new { id = first.Id })).StatusCode);
+        var token = await _program.GetToken(1);
+        Assert.Equal("true", await Post("/api/Test/UpdateTest1Model", new { id = first.Id, name = "renamed" }, token));
+        Assert.Equal("true", await Post("/api/Test/DeleteTest1Model", new { id = second.Id }, token));
+        Assert.Equal("false", await Post("/api/Test/UpdateTest1Model", new { id = second.Id, name = "gone" }, token));
+        Assert.Equal("false", await Post("/api/Test/DeleteTest1Model", new { id = second.Id }, token));
 
         Assert.Equal(new[] { first with { Name = "renamed" } }, await _program.Client.GetFromJsonAsync<List<Row>>("/api/Test/GetAllTest1Model"));
     }
@@ -78,18 +82,22 @@ public class DatabaseTests
     }
 
     [Fact]
-    public async Task GenerateModels_without_a_database_name_answers_400()
+    public async Task GenerateModels_without_a_database_name_or_with_a_path_for_a_namespace_answers_400()
     {
         var response = await _program.Client.PostAsJsonAsync("/api/Test/GenerateModels", new { modelNamespaceName = "GeneratedModels" });
+        var outside = await _program.Client.PostAsJsonAsync("/api/Test/GenerateModels", new { dataBaseName = "Zalvirio_BaseData", modelNamespaceName = "../Outside" });
 
         Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
         Assert.Contains("dataBaseName 是必须的！", await response.Content.ReadAsStringAsync());
+        Assert.Equal(HttpStatusCode.BadRequest, outside.StatusCode);
+        Assert.Contains("modelNamespaceName", await outside.Content.ReadAsStringAsync());
     }
 
-    private async Task<string> Post(string path, object? row)
+    private async Task<string> Post(string path, object? row, string? token = null)
     {
-        var response = row == null ? await _program.Client.PostAsync(path, null) : await _program.Client.PostAsJsonAsync(path, row);
-        return await response.Content.ReadAsStringAsync();
+        var request = new HttpRequestMessage(HttpMethod.Post, path) { Content = row == null ? null : JsonContent.Create(row) };
+        if (token != null) request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
+        return await (await _program.Client.SendAsync(request)).Content.ReadAsStringAsync();
     }
 
     private record Row(int Id, string Name);
