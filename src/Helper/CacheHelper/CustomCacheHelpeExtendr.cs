@@ -78,9 +78,9 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
 
             #region 【特殊处理】强制把blood放最前
             // Blood (1041) is placed directly before the first 803 item. This runs last, so no
-            // earlier move can displace it.
+            // earlier move can displace it. Without an 803 item the blood items stay where they are.
             var bloodlist = list.Where(e => e.TblId == 1041).ToList();
-            if (bloodlist.Count > 0)
+            if (bloodlist.Count > 0 && list.Any(e => e.TblId == 803))
             {
                 list.RemoveAll(e => e.TblId == 1041);
                 var index = list.FindIndex(e => e.TblId == 803);

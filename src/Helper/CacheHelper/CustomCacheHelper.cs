@@ -887,16 +887,17 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
                     {
                         var con = scope.ServiceProvider.GetService<ICustomCacheHelper>();
                         // A key with no matching method, a null key, or a loader that throws all
-                        // end in the swallowed exception below. The caller then gets an empty T,
-                        // and nothing is cached, so the next call tries again.
+                        // end in the exception below, which goes on to the caller. Nothing is
+                        // cached, so the next call tries again.
                         con.GetType().GetMethod(keyName ?? "").Invoke(con, null);
                         // Get<T> casts the stored value. If the loader stored a different type,
-                        // the cast throws, the exception is swallowed, and an empty T is returned.
+                        // the cast throws, and that exception goes on to the caller as well.
                         cacheTokenModel = _memoryCache.Get<T>(keyName);
                     });
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
             if (cacheTokenModel is not null)
@@ -905,7 +906,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             }
             else
             {
-                // Callers never get null. A failed or empty load looks the same as an empty list.
+                // Callers never get null. A loader that stored null gives an empty T.
                 return new T();
             }
         }

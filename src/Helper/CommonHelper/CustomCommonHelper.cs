@@ -80,7 +80,7 @@ public class CustomCommonHelper : ICustomCommonHelper, ITransient
     /// <returns></returns>
     public bool IsChineseDigit(char single)
     {
-        // Only 零 to 十 and 两 count. 百, 千, 万 and 亿 are not included, so TimeConvert drops them.
+        // Only 零 to 十 and 两 count. 百, 千, 万 and 亿 are not included; TimeConvert keeps them as units.
         if (single == '零' ||
             single == '一' ||
             single == '二' ||
@@ -108,12 +108,12 @@ public class CustomCommonHelper : ICustomCommonHelper, ITransient
     {
         //strip掉空白符
         caseText = caseText.Trim();
-        // Keeps only numeral characters, in order: "三十五分钟" gives ("三十五", 35) and empty input gives
-        // (0, "").
+        // Keeps only numeral and unit characters, in order: "三十五分钟" gives ("三十五", 35),
+        // "一百二十分钟" gives ("一百二十", 120) and empty input gives (0, "").
         var caseTime = "";
         for (int i = 0; i < caseText.Length; i++)
         {
-            if (this.IsChineseDigit(caseText[i]))
+            if (this.IsChineseDigit(caseText[i]) || this.CharToUnit(caseText[i]) > 1)
             {
                 caseTime += caseText[i];
             }
@@ -289,8 +289,8 @@ public class CustomCommonHelper : ICustomCommonHelper, ITransient
         // 转义pattern中的特殊字符
         string escapedPattern = Regex.Escape(pattern);
 
-        // 转义replacement中的$/\（避免替换字符串被解析）
-        string? escapedReplacement = replacement?.Replace("\\", "\\\\").Replace("$", "$$");
+        // 转义replacement中的$（避免替换字符串被解析；\ 在替换字符串中不是特殊字符）
+        string? escapedReplacement = replacement?.Replace("$", "$$");
 
         // A null replacement deletes every match. Matching ignores case by default.
         return Regex.Replace(input, escapedPattern, escapedReplacement ?? "", options);
