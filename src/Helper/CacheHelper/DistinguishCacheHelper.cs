@@ -98,21 +98,21 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
                         //通过反射执行方法
                         cacheService.GetType().GetMethod(keyName ?? "").Invoke(cacheService, null);
                         // A second read is needed because the loader returns nothing and only
-                        // stores its result. If the loader throws here, no entry is stored, so the
-                        // next call tries to load again.
+                        // stores its result. If the loader throws here, no entry is stored, the
+                        // error goes on to the caller, and the next call tries to load again.
                         t = _memoryCache.Get<T>(keyName);//执行完以后再重新获取
                     });
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
             if (t != null)
             {
                 return t;
             }
-            // An empty T is returned for a failed load and is not cached, so callers never receive
-            // null.
+            // An empty T is returned when the loader stored null, so callers never receive null.
             return new T();
         }
 
@@ -158,8 +158,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             // feeds the cleaning cache instead.
             var data = GetValue<List<SymCacheDto>>(CacheAllSym).Where(e => e.DerivedType != 3 && e.DerivedType != 4 && e.IsClassify == false).ToList();//获取所有症状的缓存
             // The first character must not be "无" unless the whole name is a listed special
-            // negative. An empty Name fails Substring here, and the whole load then falls back to
-            // an empty list.
+            // negative. An empty Name fails Substring here, and the whole load then fails.
             data = data.Where(e => e.Name.Substring(0, 1) != "无" || tempList.Contains(e.Name)).ToList();//屏蔽前面有"无"的症状
             //将数据存入缓存中
             _memoryCache.Set(CacheSym, data, TimeSpan.FromDays(CacheTime));

@@ -59,7 +59,7 @@ namespace Zalvirio.Analysis.Application.Controller.Distinguish.Services
 			_function.vitalSignsValueModel = info.VitalSignsValueModel;
 			_function.vitalSignsTextModel = info.VitalSignsTextModel;
 			// 体征数据赋值
-			var valueModel = info.VitalSignsValueModel;
+			var valueModel = info.VitalSignsValueModel ?? new();
 			//基础生命体征
 			List<SymDto> vitalSignsValueList = new List<SymDto>();
 			vitalSignsValueList = _function.AnalysisVitalSignsValue(info.VitalSignsValueModel, info.PatientAge, true);
@@ -68,36 +68,33 @@ namespace Zalvirio.Analysis.Application.Controller.Distinguish.Services
 			// A free-text vital sign is added only when its numeric value is empty. That way a
 			// sign is never counted twice, once from the value and once from the text. Blood
 			// pressure text is used only when both systolic and diastolic are empty. With no value
-			// model at all, just the bare "生命体征:" prefix is parsed.
+			// model at all, every value counts as empty, so all the text signs are parsed.
 			if (info.VitalSignsTextModel != null && info.PatientAge.Length > 0)
 			{
 				string vitalSigns = "生命体征:";
-				if (info.VitalSignsValueModel != null)
+				if (string.IsNullOrEmpty(valueModel.Temperature))
 				{
-					if (string.IsNullOrEmpty(valueModel.Temperature))
-					{
-						vitalSigns += info.VitalSignsTextModel.TemperatureText + "，";
-					}
-					if (string.IsNullOrEmpty(valueModel.SystolicPressure) && string.IsNullOrEmpty(valueModel.DiastolicPressure))
-					{
-						vitalSigns += info.VitalSignsTextModel.BloodPressureText + "，";
-					}
-					if (string.IsNullOrEmpty(valueModel.HeartRate))
-					{
-						vitalSigns += info.VitalSignsTextModel.HeartRateText + "，";
-					}
-					if (string.IsNullOrEmpty(valueModel.BloodOxygen))
-					{
-						vitalSigns += info.VitalSignsTextModel.BloodOxygenText + "，";
-					}
-					if (string.IsNullOrEmpty(valueModel.BloodGlucose))
-					{
-						vitalSigns += info.VitalSignsTextModel.BloodSugarText + "，";
-					}
-					if (string.IsNullOrEmpty(valueModel.Breathe))
-					{
-						vitalSigns += info.VitalSignsTextModel.BreathingText + "，";
-					}
+					vitalSigns += info.VitalSignsTextModel.TemperatureText + "，";
+				}
+				if (string.IsNullOrEmpty(valueModel.SystolicPressure) && string.IsNullOrEmpty(valueModel.DiastolicPressure))
+				{
+					vitalSigns += info.VitalSignsTextModel.BloodPressureText + "，";
+				}
+				if (string.IsNullOrEmpty(valueModel.HeartRate))
+				{
+					vitalSigns += info.VitalSignsTextModel.HeartRateText + "，";
+				}
+				if (string.IsNullOrEmpty(valueModel.BloodOxygen))
+				{
+					vitalSigns += info.VitalSignsTextModel.BloodOxygenText + "，";
+				}
+				if (string.IsNullOrEmpty(valueModel.BloodGlucose))
+				{
+					vitalSigns += info.VitalSignsTextModel.BloodSugarText + "，";
+				}
+				if (string.IsNullOrEmpty(valueModel.Breathe))
+				{
+					vitalSigns += info.VitalSignsTextModel.BreathingText + "，";
 				}
 				vitalSignsList.AddRange(_function.AnalysisVitalSigns(vitalSigns, info.PatientAge, true, false));
 			}
@@ -647,7 +644,7 @@ namespace Zalvirio.Analysis.Application.Controller.Distinguish.Services
 									// Positions are found in the normalised fragment and then
 									// applied to the original. This assumes the normalisation kept
 									// every character at the same position.
-									int symbolStartIndex = originalSentence.ToUpper().IndexOf(symItem);
+									int symbolStartIndex = newString.ToUpper().IndexOf(symItem);
 									int symbolEndIndex = 0;
 									int symbolLength = symItem.Length;
 									int unitStartIndex = newString.ToUpper().IndexOf(symItem);
@@ -985,7 +982,8 @@ namespace Zalvirio.Analysis.Application.Controller.Distinguish.Services
 					AnalysisSymToTitle(previousHistorySym, caseTitleList[i].Replace("病史:", "既往史:"), patientAge, gender, route);
 				}
 				// 显示西医所有结构化字段
-				if (caseTitleList[i].Contains("既往史:") || caseTitleList[i].Contains("既往病史:") || caseTitleList[i].Contains("病史:"))
+				// "现病史:" also holds "病史:", so a bare "病史:" here excludes the present illness.
+				if (caseTitleList[i].Contains("既往史:") || caseTitleList[i].Contains("既往病史:") || (caseTitleList[i].Contains("病史:") && !caseTitleList[i].Contains("现病史:")))
 				{
 					pastPositiveIll.AddRange(_function.AnalysisTableEntries(caseTitleList[i], "ill"));
 					pastPositiveWop.AddRange(_function.AnalysisTableEntries(caseTitleList[i], "wop"));
@@ -1254,6 +1252,12 @@ namespace Zalvirio.Analysis.Application.Controller.Distinguish.Services
 					}
 					var newCaseText = _helperService.CaseTitlePerfect(caseText, titleList, true);
 					var titleIndex = newCaseText.IndexOf(titleName);
+					// A match that ends a longer title, such as 诊断 inside 初步诊断, is not this section.
+					var bareTitleName = titleName.TrimEnd('：');
+					while (titleIndex > 0 && titleList.Any(e => e.Length > bareTitleName.Length && newCaseText.Substring(0, titleIndex + bareTitleName.Length).EndsWith(e)))
+					{
+						titleIndex = newCaseText.IndexOf(titleName, titleIndex + 1);
+					}
 					var newSentenceStart = "";
 					if (titleIndex > -1)
 					{

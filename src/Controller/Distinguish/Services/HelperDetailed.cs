@@ -141,11 +141,11 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
             int week = 0;
             string timeAgo = "";
             timeAgo = day;
-            // TimeConvert is reached only with an empty string, so week and timeAgo come entirely
-            // from its result.
+            // Without digits, the Chinese numerals before the marker go to TimeConvert, so week and
+            // timeAgo come entirely from its result: "停经十二周" gives 12.
             if (day.Length == 0)
             {
-                var (timeAgoInt, timeAgoStr) = _commonHelper.TimeConvert(day);
+                var (timeAgoInt, timeAgoStr) = _commonHelper.TimeConvert(tempArrary.Substring(0, Math.Max(weekFirstIndex, 0)));
                 week = timeAgoInt;
                 timeAgo = timeAgoStr;
             }
@@ -242,11 +242,13 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
     /// <param name="FzList">发病时间列表</param>
     public void OnsetChronologicalOrder(int rule, List<int> FzList)
     {
-        // Only the local parameter is reassigned, so the caller's list is left untouched.
+        // The caller's list itself is sorted and cut to its first entry.
         if (rule == 1)
-            FzList = FzList.OrderBy(e => e).Take(1).ToList();
+            FzList.Sort();
         else if (rule == 2)
-            FzList = FzList.OrderByDescending(e => e).Take(1).ToList();
+            FzList.Sort((a, b) => b.CompareTo(a));
+        if ((rule == 1 || rule == 2) && FzList.Count > 1)
+            FzList.RemoveRange(1, FzList.Count - 1);
     }
     /// <summary>
     /// 根据时间信息判定发病情况 包括 突发 短暂 半天 半年 半月
@@ -661,8 +663,10 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
         //截取entry关键词后面的部分
         int entryIndex = tempShortText.IndexOf(tempEntry, StringComparison.OrdinalIgnoreCase);
         var tempOriginal1 = tempShortText[entryIndex..tempShortText.Length];
-        // OriginalText runs from the entry up to the end of the first matched type.
-        var tempOriginal = tempOriginal1[..(tempOriginal1.IndexOf(tempTypes[0], StringComparison.OrdinalIgnoreCase) + tempTypes[0].Length)];
+        // OriginalText runs from the entry up to the end of the first matched type after it, or
+        // to the end of the text when every matched type stands before the entry.
+        var tempType = tempTypes.FirstOrDefault(e => tempOriginal1.Contains(e, StringComparison.OrdinalIgnoreCase));
+        var tempOriginal = tempType == null ? tempOriginal1 : tempOriginal1[..(tempOriginal1.IndexOf(tempType, StringComparison.OrdinalIgnoreCase) + tempType.Length)];
         data.OriginalText = tempOriginal;
 
         // These words are removed first so they do not match fdb or special-negative words.
@@ -714,7 +718,8 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
             {
                 return false;
             }
-            string numberString = Regex.Replace(age, @"[^0-9]+", "");
+            // Only the leading number counts, and only in the range's unit: "3岁5月" gives 3 for 岁.
+            string numberString = Regex.Match(age, @"^\s*(\d+)(?=" + Regex.Escape(aArray[2]) + ")").Groups[1].Value;
             //数据库年龄字段无值 或年龄内容超出范围
             if (numberString.Length == 0 || !age.Contains(aArray[2]) || Convert.ToInt32(numberString) < Convert.ToInt32(aArray[0]) || Convert.ToInt32(numberString) > Convert.ToInt32(aArray[1]))
             {
