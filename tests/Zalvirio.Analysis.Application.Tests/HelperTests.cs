@@ -35,7 +35,7 @@ public class HelperTests
     [Fact]
     public void Blood_items_go_before_the_first_803_item_and_stay_put_without_one()
     {
-        var extender = new CustomCacheHelpeExtendr(new SqlSugarClient(new List<ConnectionConfig> { new() { ConfigId = "Zalvirio_BaseData" } }));
+        var extender = new CustomCacheHelperExtender(new SqlSugarClient(new List<ConnectionConfig> { new() { ConfigId = "Zalvirio_BaseData" } }));
         List<SynonymsDetailsCacheDto> Items(params int[] ids) => ids.Select(id => new SynonymsDetailsCacheDto { TblId = id }).ToList();
         var with803 = Items(5, 803, 1041);
         var without803 = Items(5, 1041);

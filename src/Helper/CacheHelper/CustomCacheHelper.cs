@@ -20,12 +20,12 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
     /// </summary>
     public class CustomCacheHelper : ICustomCacheHelper, ITransient
     {
-        private readonly ICustomCacheHelpeExtendr _helpeExtendr;
+        private readonly ICustomCacheHelperExtender _helperExtender;
         private readonly IMemoryCache _memoryCache;
         private readonly ISqlSugarClient _db;
-        public CustomCacheHelper(IMemoryCache memoryCache, ISqlSugarClient db, ICustomCacheHelpeExtendr helpeExtendr)
+        public CustomCacheHelper(IMemoryCache memoryCache, ISqlSugarClient db, ICustomCacheHelperExtender helperExtender)
         {
-            _helpeExtendr = helpeExtendr;
+            _helperExtender = helperExtender;
             _memoryCache = memoryCache;
             // Every query in this class runs against the "Zalvirio_BaseData" tenant connection, not
             // against the default connection that was injected.
@@ -220,7 +220,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
                 e.SynonymsLaterStr = SqlFunc.ToUpper(e.SynonymsLaterStr);
             });
             //给这个集合中的数据赋值
-            _helpeExtendr.DataPositionReplace(tblCName);
+            _helperExtender.DataPositionReplace(tblCName);
             _memoryCache.Set(CacheSynonymsDetails, tblCName, TimeSpan.FromDays(CacheTime));
         }
         /// <summary>
@@ -306,7 +306,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
                 e.Name = e.Name.ToUpper();
                 e.Name = e.Name.Replace("SPECIAL", "µ");
             });
-            _helpeExtendr.DataPositionReplace(tempList);
+            _helperExtender.DataPositionReplace(tempList);
             _memoryCache.Set(CacheDis_TestData, tempList, TimeSpan.FromDays(CacheTime));
         }
         /// <summary>
@@ -856,7 +856,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             // Takes the "sym" descendants of the fixed tree node through TreeRelation, then keeps
             // only those present in the filtered CacheSym list. A descendant that SetCacheSym
             // excluded is therefore missing here.
-            List<int> IdList = _helpeExtendr.GetChildListByTblId(10638, "sym");
+            List<int> IdList = _helperExtender.GetChildListByTblId(10638, "sym");
             var list = Collection.Where(e => IdList.Contains(e.Id)).ToList();
             _memoryCache.Set(CacheTCMFourDiagnosis, list, TimeSpan.FromDays(CacheTime));
         }

@@ -16,15 +16,15 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
     /// </summary>
     public class DistinguishCacheHelper : IDistinguishCacheHelper, ITransient
     {
-        private readonly ICustomCacheHelpeExtendr _helpeExtendr;
+        private readonly ICustomCacheHelperExtender _helperExtender;
         private readonly ICustomCommonHelper _commonHelper;
         private readonly IMemoryCache _memoryCache;
         private readonly ISqlSugarClient _db;
         public DistinguishCacheHelper(IMemoryCache memoryCache, ISqlSugarClient db,
-            ICustomCacheHelpeExtendr helpeExtendr,
+            ICustomCacheHelperExtender helperExtender,
             ICustomCommonHelper commonHelper)
         {
-            _helpeExtendr = helpeExtendr;
+            _helperExtender = helperExtender;
             _memoryCache = memoryCache;
             // Every loader reads the base-data tenant connection, not the default connection
             // injected here.
@@ -205,7 +205,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             data.AddRange(detailsData);
 
             //数据未排序前的数据位置调整
-            _helpeExtendr.DataPositionReplace(data);
+            _helperExtender.DataPositionReplace(data);
 
             // Runs after the position adjustment, so the renamed entry keeps its adjusted place.
             var NA = data.FirstOrDefault(e => e.TblId == 250);
@@ -234,7 +234,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             });
 
             //数据未排序前的数据位置调整
-            _helpeExtendr.DataPositionReplace(data);
+            _helperExtender.DataPositionReplace(data);
             //将数据存入缓存中
             _memoryCache.Set(CacheSynonymsDetails, data, TimeSpan.FromDays(CacheTime));
         }
@@ -324,7 +324,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
                 e.Name = _commonHelper.ToUpperAsciiOnly(e.Name);
             });
             //数据未排序前的数据位置调整
-            _helpeExtendr.DataPositionReplace(data);
+            _helperExtender.DataPositionReplace(data);
             //将数据存入缓存中
             _memoryCache.Set(CacheDis_TestData, data, TimeSpan.FromDays(CacheTime));
         }
@@ -497,7 +497,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             // theirs from the full symptom cache, so they keep classification and derived entries.
             var AllSym = GetValue<List<SymCacheDto>>(CacheSym).ToList();//获取识别的症状的缓存
             //查找症状字典下子节点的id值集合
-            var IdList = _helpeExtendr.GetChildListByTblId(10638, "sym");
+            var IdList = _helperExtender.GetChildListByTblId(10638, "sym");
             var data = AllSym.Where(e => IdList.Contains(e.Id)).ToList();
             //将数据存入缓存中
             _memoryCache.Set(CacheTCMFourDiagnosis, data, TimeSpan.FromDays(CacheTime));
@@ -520,7 +520,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         public void SetCacheAidShield()
         {
             // Stores the child Ids themselves, not names or DTOs.
-            var data = _helpeExtendr.GetChildListByTblId(113, "aid");
+            var data = _helperExtender.GetChildListByTblId(113, "aid");
             //将数据存入缓存中
             _memoryCache.Set(CacheAidShield, data, TimeSpan.FromDays(CacheTime));
         }
@@ -532,7 +532,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         {
             var AllIll = GetValue<List<IllCacheDto>>(CacheIll).ToList();
             //查找疾病字典下子节点的id值集合
-            var IdList = _helpeExtendr.GetChildListByTblId(630, "ill");
+            var IdList = _helperExtender.GetChildListByTblId(630, "ill");
             var data = AllIll.Where(e => IdList.Contains(e.Id)).ToList();
 
             //将数据存入缓存中
@@ -546,10 +546,10 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         {
             var AllSym = GetValue<List<SymCacheDto>>(CacheAllSym).ToList();//获取所有症状的缓存
             //查找症状字典下子节点的id值集合
-            var IdList = _helpeExtendr.GetChildListByTblId(11044, "sym");
+            var IdList = _helperExtender.GetChildListByTblId(11044, "sym");
             // The children of both roots are merged. A duplicate Id does no harm because it is
             // only tested with Contains.
-            IdList.AddRange(_helpeExtendr.GetChildListByTblId(14403, "sym"));
+            IdList.AddRange(_helperExtender.GetChildListByTblId(14403, "sym"));
             var data = AllSym.Where(e => IdList.Contains(e.Id)).ToList();
             //将数据存入缓存中
             _memoryCache.Set(CacheTongueDiagnosis, data, TimeSpan.FromDays(CacheTime));
@@ -562,8 +562,8 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         {
             var AllSym = GetValue<List<SymCacheDto>>(CacheAllSym).ToList();//获取所有症状的缓存
             //查找症状字典下子节点的id值集合
-            var IdList = _helpeExtendr.GetChildListByTblId(7381, "sym");
-            IdList.AddRange(_helpeExtendr.GetChildListByTblId(14405, "sym"));
+            var IdList = _helperExtender.GetChildListByTblId(7381, "sym");
+            IdList.AddRange(_helperExtender.GetChildListByTblId(14405, "sym"));
             var data = AllSym.Where(e => IdList.Contains(e.Id)).ToList();
             //将数据存入缓存中
             _memoryCache.Set(CachePulseDiagnosis, data, TimeSpan.FromDays(CacheTime));

@@ -25,15 +25,15 @@ namespace Zalvirio.Analysis.Application.Controller.Distinguish.Services
 		private readonly IDistinguishHelperService _helperService;
 		private readonly ICustomCommonHelper _commonHelper;
 		private readonly IDistinguishCacheHelper _cacheHelper;
-		private readonly ICustomCacheHelpeExtendr _customCacheHelpeExtendr;
+		private readonly ICustomCacheHelperExtender _customCacheHelperExtender;
 
-		public DistinguishService(IDistinguishFunction function, IDistinguishHelperService helperService, ICustomCommonHelper commonHelper, IDistinguishCacheHelper cacheHelper, ICustomCacheHelpeExtendr customCacheHelpeExtendr)
+		public DistinguishService(IDistinguishFunction function, IDistinguishHelperService helperService, ICustomCommonHelper commonHelper, IDistinguishCacheHelper cacheHelper, ICustomCacheHelperExtender customCacheHelperExtender)
 		{
 			_function = function;
 			_helperService = helperService;
 			_commonHelper = commonHelper;
 			_cacheHelper = cacheHelper;
-			_customCacheHelpeExtendr = customCacheHelpeExtendr;
+			_customCacheHelperExtender = customCacheHelperExtender;
 		}
 
 		/// <summary>

@@ -10,10 +10,10 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
     /// <summary>
     /// 自定义缓存操作类
     /// </summary>
-    public class CustomCacheHelpeExtendr : ICustomCacheHelpeExtendr, ITransient
+    public class CustomCacheHelperExtender : ICustomCacheHelperExtender, ITransient
     {
         private readonly ISqlSugarClient _db;
-        public CustomCacheHelpeExtendr(ISqlSugarClient db)
+        public CustomCacheHelperExtender(ISqlSugarClient db)
         {
             // All tree queries use the "Zalvirio_BaseData" tenant connection, not the injected
             // default connection.

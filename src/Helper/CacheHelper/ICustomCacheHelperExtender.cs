@@ -6,7 +6,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
     /// <summary>
     /// 自定义缓存操作类
     /// </summary>
-    public interface ICustomCacheHelpeExtendr
+    public interface ICustomCacheHelperExtender
     {
         /// <summary>
         /// 数据项详情顺序
