@@ -51,7 +51,7 @@ namespace Zalvirio.Analysis.Application
         [AllowAnonymous]
         public object GetCacheValue()
         {
-            return _cacheHelper.GetValue<object>(_cacheHelper.CahceName);
+            return _cacheHelper.GetValue<object>(_cacheHelper.CacheName);
         }
 
         [AllowAnonymous]

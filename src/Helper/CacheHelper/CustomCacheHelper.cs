@@ -41,13 +41,13 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// class. GetValue rebuilds a missing entry by calling the method whose name is the key.
         /// Renaming a loader without renaming its key means that entry can never be rebuilt.
         /// </summary>
-        private string _cahceName = "SetCahceName";
-        public string CahceName
+        private string _cacheName = "SetCacheName";
+        public string CacheName
         {
-            get => _cahceName;
-            // The setter throws away the assigned value, so the key is always "SetCahceName" and
-            // always matches the SetCahceName loader.
-            set { _cahceName = "SetCahceName"; }
+            get => _cacheName;
+            // The setter throws away the assigned value, so the key is always "SetCacheName" and
+            // always matches the SetCacheName loader.
+            set { _cacheName = "SetCacheName"; }
         }
         public List<string> titleNameList { get; set; }
         public List<int> keylist { get; private set; }
@@ -910,10 +910,10 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
                 return new T();
             }
         }
-        public void SetCahceName()
+        public void SetCacheName()
         {
             // This key uses the same rebuild-by-method-name convention as every other entry.
-            _memoryCache.Set(CahceName, new List<string>() { "1", "2", "3" }, TimeSpan.FromDays(CacheTime));
+            _memoryCache.Set(CacheName, new List<string>() { "1", "2", "3" }, TimeSpan.FromDays(CacheTime));
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <summary>
         /// 當前緩存的KeyName 前綴
         /// </summary>
-        public string CahceName { get; set; }
+        public string CacheName { get; set; }
 
         /// <summary>
         /// 顏色卡 緩存key
@@ -386,10 +386,10 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         public void SetCacheWop();
 
         /// <summary>
-        /// Fills CahceName, the key prefix. Since the prefix is settable, call this before the
+        /// Fills CacheName, the key prefix. Since the prefix is settable, call this before the
         /// other Set methods if the keys are built from it.
         /// </summary>
-        public void SetCahceName();
+        public void SetCacheName();
 
         public void SetDiseaseHistory();
 
