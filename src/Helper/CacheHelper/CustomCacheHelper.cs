@@ -151,7 +151,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheIll()
         {
-            var employees = _db.Queryable<Zalvirio.Analysis.Core.BaseModels.Ill>()
+            var illList = _db.Queryable<Zalvirio.Analysis.Core.BaseModels.Ill>()
             .Select(e => new IllCacheDto
             {
                 Id = e.Id,
@@ -166,7 +166,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
                 MinAge = e.MinAge,
                 TWType = e.TWType
             }).ToList();
-            _memoryCache.Set(CacheIll, employees, TimeSpan.FromDays(CacheTime));
+            _memoryCache.Set(CacheIll, illList, TimeSpan.FromDays(CacheTime));
         }
         /// <summary>
         /// 同义词缓存
@@ -174,8 +174,8 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetCacheSynonyms()
         {
-            var employees = _db.Queryable<Synonyms>().ToList();
-            _memoryCache.Set(CacheSynonyms, employees, TimeSpan.FromDays(CacheTime));
+            var synonymsList = _db.Queryable<Synonyms>().ToList();
+            _memoryCache.Set(CacheSynonyms, synonymsList, TimeSpan.FromDays(CacheTime));
         }
         /// <summary>
         /// Keeps only synonyms whose TblId belongs to the filtered CacheSym set. If CacheSym is
@@ -852,12 +852,12 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// <returns></returns>
         public void SetTCMFourDiagnosis()
         {
-            var Collection = GetValue<List<SymCacheDto>>(CacheSym).ToList();
+            var symList = GetValue<List<SymCacheDto>>(CacheSym);
             // Takes the "sym" descendants of the fixed tree node through TreeRelation, then keeps
             // only those present in the filtered CacheSym list. A descendant that SetCacheSym
             // excluded is therefore missing here.
             List<int> IdList = _helperExtender.GetChildListByTblId(10638, "sym");
-            var list = Collection.Where(e => IdList.Contains(e.Id)).ToList();
+            var list = symList.Where(e => IdList.Contains(e.Id)).ToList();
             _memoryCache.Set(CacheTCMFourDiagnosis, list, TimeSpan.FromDays(CacheTime));
         }
         public string CacheTCMFourDiagnosis
@@ -878,31 +878,24 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             // On a miss, the method named by keyName is called on a fresh ICustomCacheHelper
             // resolved in a new scope. The entry is then read back. TryGetValue also reports a
             // miss when the stored value is not a T.
-            if (_memoryCache.TryGetValue(keyName, out T cacheTokenModel) == false)
+            if (_memoryCache.TryGetValue(keyName, out T value) == false)
             {
                 //  条件：缓存不存在
-                try
+                Scoped.Create((_, scope) =>
                 {
-                    Scoped.Create((_, scope) =>
-                    {
-                        var con = scope.ServiceProvider.GetService<ICustomCacheHelper>();
-                        // A key with no matching method, a null key, or a loader that throws all
-                        // end in the exception below, which goes on to the caller. Nothing is
-                        // cached, so the next call tries again.
-                        con.GetType().GetMethod(keyName ?? "").Invoke(con, null);
-                        // Get<T> casts the stored value. If the loader stored a different type,
-                        // the cast throws, and that exception goes on to the caller as well.
-                        cacheTokenModel = _memoryCache.Get<T>(keyName);
-                    });
-                }
-                catch (Exception)
-                {
-                    throw;
-                }
+                    var con = scope.ServiceProvider.GetService<ICustomCacheHelper>();
+                    // A key with no matching method, a null key, or a loader that throws all
+                    // end in an exception, which goes on to the caller. Nothing is
+                    // cached, so the next call tries again.
+                    con.GetType().GetMethod(keyName ?? "").Invoke(con, null);
+                    // Get<T> casts the stored value. If the loader stored a different type,
+                    // the cast throws, and that exception goes on to the caller as well.
+                    value = _memoryCache.Get<T>(keyName);
+                });
             }
-            if (cacheTokenModel is not null)
+            if (value is not null)
             {
-                return cacheTokenModel;
+                return value;
             }
             else
             {

@@ -120,7 +120,6 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         {
             // Moves every idOne item so it sits directly before the first idTwo item. Nothing
             // changes unless both ids are present.
-            var eleOne = list.Where(e => e.TblId == idTwo).ToList();
             var eleTwo = list.Where(e => e.TblId == idOne).ToList();
             if (eleTwo.Count > 0 && list.Any(e => e.TblId == idTwo))
             {
@@ -147,7 +146,6 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         {
             // Same reordering as the summary-list overload: idOne items go directly before the
             // first idTwo item, and only when both ids are present.
-            var eleOne = list.Where(e => e.TblId == idTwo).ToList();
             var eleTwo = list.Where(e => e.TblId == idOne).ToList();
             if (eleTwo.Count > 0 && list.Any(e => e.TblId == idTwo))
             {

@@ -85,28 +85,21 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             var isWork = _memoryCache.TryGetValue(keyName, out T t);
             if (isWork == false)//没有找到
             {
-                try
+                //实例化对象
+                Scoped.Create((_, scope) =>
                 {
-                    //实例化对象
-                    Scoped.Create((_, scope) =>
-                    {
-                        // The loader runs on an instance from a fresh scope. It works only because
-                        // that instance writes into the same memory cache this instance reads from
-                        // on the next line.
-                        var services = scope.ServiceProvider;
-                        var cacheService = (IDistinguishCacheHelper)services.GetService(typeof(IDistinguishCacheHelper));
-                        //通过反射执行方法
-                        cacheService.GetType().GetMethod(keyName ?? "").Invoke(cacheService, null);
-                        // A second read is needed because the loader returns nothing and only
-                        // stores its result. If the loader throws here, no entry is stored, the
-                        // error goes on to the caller, and the next call tries to load again.
-                        t = _memoryCache.Get<T>(keyName);//执行完以后再重新获取
-                    });
-                }
-                catch (Exception)
-                {
-                    throw;
-                }
+                    // The loader runs on an instance from a fresh scope. It works only because
+                    // that instance writes into the same memory cache this instance reads from
+                    // on the next line.
+                    var services = scope.ServiceProvider;
+                    var cacheService = (IDistinguishCacheHelper)services.GetService(typeof(IDistinguishCacheHelper));
+                    //通过反射执行方法
+                    cacheService.GetType().GetMethod(keyName ?? "").Invoke(cacheService, null);
+                    // A second read is needed because the loader returns nothing and only
+                    // stores its result. If the loader throws here, no entry is stored, the
+                    // error goes on to the caller, and the next call tries to load again.
+                    t = _memoryCache.Get<T>(keyName);//执行完以后再重新获取
+                });
             }
             if (t != null)
             {

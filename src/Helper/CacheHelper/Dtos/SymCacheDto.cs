@@ -1,5 +1,3 @@
-using System;
-
 namespace Zalvirio.Analysis.Application.Helper.CacheHelper.Dtos
 {
     /// <summary>
@@ -8,7 +6,7 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper.Dtos
     public class SymCacheDto
     {
         public SymCacheDto() {
-            Name = Convert.ToString("");
+            Name = "";
             IsClassify = false;
             Gender = 0;
         }
