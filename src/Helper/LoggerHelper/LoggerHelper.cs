@@ -2,7 +2,6 @@ using Zalvirio.Analysis.Application.Helper.MailHelper;
 using Furion;
 using Furion.DependencyInjection;
 using Microsoft.AspNetCore.Mvc.Filters;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Primitives;
 using Newtonsoft.Json;
 using Serilog;
@@ -10,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Claims;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace Zalvirio.Analysis.Application.Helper.LoggerHelper;
@@ -49,7 +47,7 @@ public class LoggerHelper : ILoggerHelper, ITransient
         int userId = -1;
         if (user != null && user.FindFirst("UserId") != null)
         {
-            userId = int.Parse(user.FindFirst("UserId").Value.ToString());
+            userId = int.Parse(user.FindFirst("UserId").Value);
         }
         string Ip = afterContext.HttpContext.Connection.RemoteIpAddress.ToString();
         string RequestPath = afterContext.HttpContext.Request.Scheme + "://" + afterContext.HttpContext.Request.Host.ToString() + afterContext.HttpContext.Request.Path + afterContext.HttpContext.Request.QueryString.ToString();
@@ -58,7 +56,7 @@ public class LoggerHelper : ILoggerHelper, ITransient
         afterContext.HttpContext.Request.Headers.TryGetValue("User-Agent", out userAgent);
         // The name comes from App.User, not the user argument. When it is absent it is logged as
         // 未知用户.
-        string username = Furion.App.User?.FindFirstValue("UserName");
+        string username = App.User?.FindFirstValue("UserName");
 
         // The write runs on the thread pool. The same fields go out both as Serilog properties and
         // as a JSON message text.
@@ -72,7 +70,7 @@ public class LoggerHelper : ILoggerHelper, ITransient
             .ForContext("Parameter", parameter)
             .ForContext("Ip", Ip)
             .ForContext("RequestPath", RequestPath)
-            .ForContext("ReturnResultJson", resultStr.ToString())
+            .ForContext("ReturnResultJson", resultStr)
             .ForContext("RequestUserName", username ?? "未知用户")
             .Information(JsonConvert.SerializeObject(new
             {
@@ -83,7 +81,7 @@ public class LoggerHelper : ILoggerHelper, ITransient
                 Controller = afterContext.ActionDescriptor.RouteValues["controller"],
                 Action = afterContext.ActionDescriptor.RouteValues["action"],
                 Parameter = parameter,
-                ReturnResultJson = resultStr.ToString(),
+                ReturnResultJson = resultStr,
                 UserAgent = userAgent
             }));
         });
@@ -99,7 +97,7 @@ public class LoggerHelper : ILoggerHelper, ITransient
         int userId = -1;
         if (user != null && user.FindFirst("UserId") != null)
         {
-            userId = int.Parse(user?.FindFirst("UserId").Value.ToString());
+            userId = int.Parse(user.FindFirst("UserId").Value);
         }
         var httpContext = context.HttpContext;
         string Ip = httpContext.Connection.RemoteIpAddress.ToString();
@@ -135,25 +133,23 @@ public class LoggerHelper : ILoggerHelper, ITransient
             // FileShare.ReadWrite lets the file open while the sink still holds it for writing.
             // The stream is handed to the attachment and not closed here.
             var fileStream = new FileStream(logPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            var fileReader = new StreamReader(fileStream, Encoding.Default);
 
             //构造一个附件
             var attachmentFile = new AttachmentInfo()
             {
                 FileName = "日志文件.log",
-                Stream = fileReader.BaseStream,
+                Stream = fileStream,
                 ContentTransferEncoding = MimeKit.ContentEncoding.Default,
                 ContentType = "text/plain"
             };
             attachments.Add(attachmentFile);
         }
 
-        var emailtemp = App.Configuration.GetSection("EmailAddress").Get<List<EmailInfo>>();
         string titles = "Zalvirio.Analysis" + "--内部代码异常！";
         string messages = "控制器名称：" + context.ActionDescriptor.RouteValues["controller"] +
             "\r\n\r\n方法名称：" + context.ActionDescriptor.RouteValues["action"] +
             "\r\n\r\n请求参数：" + requestBody +
-            "\r\n\r\n异常时间：" + System.DateTime.Now.ToString() +
+            "\r\n\r\n异常时间：" + DateTime.Now.ToString() +
             "\r\n\r\n异常消息：" + context.Exception.Message + "\r\n\r\n" + context.Exception.StackTrace;
         // to, cc and bcc are null, so SendMail chooses the recipients.
         await _sendMailHelper.SendMail(titles, messages, MimeKit.MessagePriority.Normal, null, null, null, attachments.ToArray());
