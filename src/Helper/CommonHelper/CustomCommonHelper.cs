@@ -31,7 +31,7 @@ public class CustomCommonHelper : ICustomCommonHelper, ITransient
         {
             return "";
         }
-        return original.Substring(idx + oneText.Length, end - (idx + oneText.Length)); ;
+        return original.Substring(idx + oneText.Length, end - (idx + oneText.Length));
     }
 
     /// <summary>
@@ -60,12 +60,11 @@ public class CustomCommonHelper : ICustomCommonHelper, ITransient
     /// <returns></returns>
     public bool IsContainDigit(string text)
     {
-        string testStr = text;
-        for (int i = 0; i < testStr.Length; i++)
+        for (int i = 0; i < text.Length; i++)
         {
             // char.IsDigit also counts other Unicode decimal digits such as full-width ones.
             // Chinese numerals do not count.
-            if (char.IsDigit(testStr[i]))
+            if (char.IsDigit(text[i]))
             {
                 return true;
             }

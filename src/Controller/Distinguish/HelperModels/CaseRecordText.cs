@@ -1,5 +1,4 @@
 using System;
-using System.Threading.Channels;
 
 namespace Zalvirio.Analysis.Application.Controller.Distinguish.HelperModels
 {

@@ -1,5 +1,3 @@
-using System;
-
 namespace Zalvirio.Analysis.Application.Controller.Distinguish.HelperModels
 {
     public class SymModel
@@ -10,8 +8,7 @@ namespace Zalvirio.Analysis.Application.Controller.Distinguish.HelperModels
         /// </summary>
         public SymModel()
         {
-            // This yields an empty string, the same as assigning "" directly.
-            Name = System.Convert.ToString("");
+            Name = "";
             IsClassify = false;
             Gender = 0;
         }

@@ -1,6 +1,6 @@
 using Zalvirio.Analysis.Core.BaseModels;
 
-namespace Zalvirio.Analysis.Application.Controller.Distinguish.HelperModels   // 命名空间: Zalvirio.Analysis.Application.Controller.Distinguish.HelperModels
+namespace Zalvirio.Analysis.Application.Controller.Distinguish.HelperModels
 {
 	/// <summary>
 	/// Adds the source text to a Dis_TestData row. The text is an empty string until it is set.

@@ -1,4 +1,4 @@
-namespace Zalvirio.Analysis.Application.Controller.Distinguish.HelperModels //命名空间:Zalvirio.Analysis.Application.Controller.Distinguish.HelperModels
+namespace Zalvirio.Analysis.Application.Controller.Distinguish.HelperModels
 {
     /// <summary>
     /// The numeric form of PatientVitalSignsModel, with the same field names. Every value defaults
