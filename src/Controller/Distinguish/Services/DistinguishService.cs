@@ -778,11 +778,11 @@ namespace Zalvirio.Analysis.Application.Controller.Distinguish.Services
 										string splitStringSecond = "";
 										if (item.Key.Equals("血压"))
 										{
-											var sttringArray = son.CaseText.Split('/');
+											var stringArray = son.CaseText.Split('/');
 
-											if (sttringArray.Length >= 2)
+											if (stringArray.Length >= 2)
 											{
-												splitStringSecond = _helperService.SplitFrontNumber(sttringArray[1]);
+												splitStringSecond = _helperService.SplitFrontNumber(stringArray[1]);
 											}
 										}
 										var repeatResult = response.Where(e => e.Name == item.Key).First().RepeatList;
@@ -792,11 +792,11 @@ namespace Zalvirio.Analysis.Application.Controller.Distinguish.Services
 											string otherSplitStringSecond = "";
 											if (item.Key.Equals("血压"))
 											{
-												var sttringArray = element.CaseText.Split('/');
+												var stringArray = element.CaseText.Split('/');
 
-												if (sttringArray.Length >= 2)
+												if (stringArray.Length >= 2)
 												{
-													otherSplitStringSecond = _helperService.SplitFrontNumber(sttringArray[1]);
+													otherSplitStringSecond = _helperService.SplitFrontNumber(stringArray[1]);
 												}
 											}
 											if (splitString == otherSplitString && splitStringSecond == otherSplitStringSecond)

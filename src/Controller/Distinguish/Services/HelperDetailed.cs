@@ -108,14 +108,14 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
             string unit = array[i].Contains("停经") ? "停经" : "妊娠";
             // Both unit words are two characters long, so +2 skips exactly the word. "停经8周+3"
             // yields "8周+3".
-            var tempArrary = array[i].Substring(array[i].IndexOf(unit) + 2, array[i].Length - (array[i].IndexOf(unit) + 2));
+            var afterUnitText = array[i].Substring(array[i].IndexOf(unit) + 2, array[i].Length - (array[i].IndexOf(unit) + 2));
             string dayUnit = "";
             // Days are read only when "+" sits directly after the week marker, and both positions
             // are measured in the full clause. "8周+3天" gives dayUnit "3", and the run of digits
             // stops at the first non-number.
-            if (tempArrary.Contains("+") && array[i].IndexOf("+") - array[i].IndexOf(weekUnit) == 1 && tempArrary.Length - tempArrary.IndexOf("+") > 0)
+            if (afterUnitText.Contains("+") && array[i].IndexOf("+") - array[i].IndexOf(weekUnit) == 1 && afterUnitText.Length - afterUnitText.IndexOf("+") > 0)
             {
-                string age = tempArrary.Substring(tempArrary.IndexOf("+") + 1, tempArrary.Length - (tempArrary.IndexOf("+") + 1));
+                string age = afterUnitText.Substring(afterUnitText.IndexOf("+") + 1, afterUnitText.Length - (afterUnitText.IndexOf("+") + 1));
                 for (int j = 0; j < age.Length; j++)
                 {
                     if (!char.IsNumber(age[j]))
@@ -123,7 +123,7 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
                     dayUnit += age[j];
                 }
             }
-            string day = tempArrary;
+            string day = afterUnitText;
 
             var weekFirstIndex = day.IndexOf(weekUnit);
             // As in GetTimeValueByText, at most two characters before the marker are read. "停经12周"
@@ -145,7 +145,7 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
             // timeAgo come entirely from its result: "停经十二周" gives 12.
             if (day.Length == 0)
             {
-                var (timeAgoInt, timeAgoStr) = _commonHelper.TimeConvert(tempArrary.Substring(0, Math.Max(weekFirstIndex, 0)));
+                var (timeAgoInt, timeAgoStr) = _commonHelper.TimeConvert(afterUnitText.Substring(0, Math.Max(weekFirstIndex, 0)));
                 week = timeAgoInt;
                 timeAgo = timeAgoStr;
             }
@@ -554,7 +554,7 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
                     var newResult = result.Where(e => tempAdditional.Any(a => e.Contains(a, StringComparison.OrdinalIgnoreCase))).ToList();
                     foreach (string item1 in newResult)
                     {
-                        foreach (var additiona in tempAdditional)
+                        foreach (var additional in tempAdditional)
                         {
                             //截取附属后面的内容
                             string unitValue = aArray[2];
@@ -563,7 +563,7 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
                             if (!item1.Contains(unitValue, StringComparison.OrdinalIgnoreCase))
                             {
                                 //不包含该单位（年、岁）时，需判断是否用天
-                                if (!additionalList.Any(e => e == additiona) || (!item1.Contains("天") && !item1.Contains("月")))
+                                if (!additionalList.Any(e => e == additional) || (!item1.Contains("天") && !item1.Contains("月")))
                                 {
                                     continue;
                                 }
@@ -572,13 +572,13 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
                                     // 天 takes priority when a clause contains both 天 and 月.
                                     unitValue = (item1.Contains("天")) ? "天" : "月";
                                     //截取附属后面的内容
-                                    slicingString = Regex.Replace(_commonHelper.SplitCentralSection(item1, additiona, unitValue, StringComparison.OrdinalIgnoreCase), "[^0-9.]+", "");
+                                    slicingString = Regex.Replace(_commonHelper.SplitCentralSection(item1, additional, unitValue, StringComparison.OrdinalIgnoreCase), "[^0-9.]+", "");
                                     slicingString = UnitConversionWeek(slicingString, unitValue);
                                 }
                             }
                             else
                             {
-                                slicingString = Regex.Replace(_commonHelper.SplitCentralSection(item1, additiona, unitValue, StringComparison.OrdinalIgnoreCase), "[^0-9.]+", "");
+                                slicingString = Regex.Replace(_commonHelper.SplitCentralSection(item1, additional, unitValue, StringComparison.OrdinalIgnoreCase), "[^0-9.]+", "");
                             }
                             if (slicingString.Length > 0 && Convert.ToDouble(aArray[0]) <= Convert.ToDouble(slicingString) && Convert.ToDouble(aArray[1]) >= Convert.ToDouble(slicingString))
                             {
@@ -776,18 +776,18 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
                     {
                         between = _commonHelper.SafeRegexReplace(between, e, "", RegexOptions.IgnoreCase);
                     });
-                    var valueArrary = between.Split(':', StringSplitOptions.RemoveEmptyEntries);
-                    if (valueArrary.Length == 2)
+                    var valueArray = between.Split(':', StringSplitOptions.RemoveEmptyEntries);
+                    if (valueArray.Length == 2)
                     {
                         //文本中包含数据形式 OO：xxxx 
-                        string left = valueArrary[0];
+                        string left = valueArray[0];
                         // A "number:number" form yields their quotient. For example, "216:0.85"
                         // gives about 254.1.
-                        if (char.IsDigit(left[^1]) && char.IsDigit(valueArrary[1][0]))
+                        if (char.IsDigit(left[^1]) && char.IsDigit(valueArray[1][0]))
                         {
                             //D-二聚体 单位为mg/L 表达方式为 216:0.85
-                            string le = ExtractNumber(valueArrary[0]);
-                            string re = ExtractNumber(valueArrary[1]);
+                            string le = ExtractNumber(valueArray[0]);
+                            string re = ExtractNumber(valueArray[1]);
                             if (le.Length > 0 && re.Length > 0)
                             {
                                 value = (double.Parse(le) / double.Parse(re)).ToString();
