@@ -137,8 +137,8 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
                                 }, true).ToList();
             // After loading, the display name of the symptom with Id 250 is replaced. The same
             // override is applied to its synonym entry so both caches agree.
-            var NA = AllSym.FirstOrDefault(e => e.Id == 250);
-            if (NA != null) NA.Name = "恶寒";
+            var chills = AllSym.FirstOrDefault(e => e.Id == 250);
+            if (chills != null) chills.Name = "恶寒";
             _memoryCache.Set(CacheAllSym, AllSym, TimeSpan.FromDays(CacheTime));
         }
         /// <summary>
@@ -161,9 +161,9 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
         /// </summary>
         public void SetCacheIll()
         {
-            var AllillList = _db.Queryable<Ill>().Select<IllCacheDto>(e => new IllCacheDto() { Name = e.CName }, true).ToList();
+            var allIllList = _db.Queryable<Ill>().Select<IllCacheDto>(e => new IllCacheDto() { Name = e.CName }, true).ToList();
             //将数据存入缓存中
-            _memoryCache.Set(CacheIll, AllillList, TimeSpan.FromDays(CacheTime));
+            _memoryCache.Set(CacheIll, allIllList, TimeSpan.FromDays(CacheTime));
         }
         /// <summary>
         /// 设置同义词的缓存
@@ -201,8 +201,8 @@ namespace Zalvirio.Analysis.Application.Helper.CacheHelper
             _helperExtender.DataPositionReplace(data);
 
             // Runs after the position adjustment, so the renamed entry keeps its adjusted place.
-            var NA = data.FirstOrDefault(e => e.TblId == 250);
-            if (NA != null) NA.TblCName = "恶寒";
+            var chills = data.FirstOrDefault(e => e.TblId == 250);
+            if (chills != null) chills.TblCName = "恶寒";
             _memoryCache.Set(CacheSynonyms_Sym, data, TimeSpan.FromDays(CacheTime));
         }
 

@@ -1290,32 +1290,32 @@ namespace Zalvirio.Analysis.Application.Controller.Distinguish.Services
 							newCaseTextsub += "\r\n";
 						}
 					}
-					var my = newCaseTextsub + titleContent;
+					var replacedCaseText = newCaseTextsub + titleContent;
 					if (nextindex > -1)
 					{
-						if (my.Length != 0)
+						if (replacedCaseText.Length != 0)
 						{
-							if (my.Length < 2 || my.Substring(my.Length - 2, 2).Contains("\n") == false)
+							if (replacedCaseText.Length < 2 || replacedCaseText.Substring(replacedCaseText.Length - 2, 2).Contains("\n") == false)
 							{
-								my += "\r\n";
+								replacedCaseText += "\r\n";
 							}
 						}
 						// The remaining sections are re-attached on a new line, indented by four
 						// spaces.
-						my = my + "    " + newSentenceStart.Substring(nextindex, newSentenceStart.Length - nextindex);
+						replacedCaseText = replacedCaseText + "    " + newSentenceStart.Substring(nextindex, newSentenceStart.Length - nextindex);
 					}
 					// The result is trimmed at the start. If it opens with a known title, it is
 					// given the same four-space indent.
-					my = my.TrimStart();
+					replacedCaseText = replacedCaseText.TrimStart();
 					foreach (var item in titleList)
 					{
-						if (my.IndexOf(item) == 0)
+						if (replacedCaseText.IndexOf(item) == 0)
 						{
-							my = "    " + my;
+							replacedCaseText = "    " + replacedCaseText;
 							break;
 						}
 					}
-					return my;
+					return replacedCaseText;
 				}
 			}
 		}

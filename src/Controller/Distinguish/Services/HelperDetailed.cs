@@ -95,10 +95,10 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
 
         // Only ASCII commas split the text, so a clause ended by a full-width comma stays joined
         // to the next one.
-        string[] myArray = caseText.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] clauses = caseText.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         // A clause qualifies only when it holds both a pregnancy/amenorrhoea word and a week or
         // month marker. "周" wins over "W", and "W" wins over "月".
-        var array = myArray.Where(e => (e.Contains("妊娠") || e.Contains("停经")) && (e.Contains("周") || e.Contains("W") || e.Contains("月"))).ToList();
+        var array = clauses.Where(e => (e.Contains("妊娠") || e.Contains("停经")) && (e.Contains("周") || e.Contains("W") || e.Contains("月"))).ToList();
 
         for (var i = 0; i < array.Count; i++)
         {
@@ -662,11 +662,11 @@ public class HelperDetailed(IDistinguishCacheHelper cacheHelper, ICustomCommonHe
         }
         //截取entry关键词后面的部分
         int entryIndex = tempShortText.IndexOf(tempEntry, StringComparison.OrdinalIgnoreCase);
-        var tempOriginal1 = tempShortText[entryIndex..tempShortText.Length];
+        var textFromEntry = tempShortText[entryIndex..tempShortText.Length];
         // OriginalText runs from the entry up to the end of the first matched type after it, or
         // to the end of the text when every matched type stands before the entry.
-        var tempType = tempTypes.FirstOrDefault(e => tempOriginal1.Contains(e, StringComparison.OrdinalIgnoreCase));
-        var tempOriginal = tempType == null ? tempOriginal1 : tempOriginal1[..(tempOriginal1.IndexOf(tempType, StringComparison.OrdinalIgnoreCase) + tempType.Length)];
+        var tempType = tempTypes.FirstOrDefault(e => textFromEntry.Contains(e, StringComparison.OrdinalIgnoreCase));
+        var tempOriginal = tempType == null ? textFromEntry : textFromEntry[..(textFromEntry.IndexOf(tempType, StringComparison.OrdinalIgnoreCase) + tempType.Length)];
         data.OriginalText = tempOriginal;
 
         // These words are removed first so they do not match fdb or special-negative words.
